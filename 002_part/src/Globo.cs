@@ -1,0 +1,39 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Counts collected balloons in "GLOBOSNUM" when hit by an object tagged "ColliderGlobo".
+/// </summary>
+[System.Serializable]
+public class Globo : MonoBehaviour
+{
+
+	public bool puede = true;
+
+	public AudioClip AudioP;
+
+	public virtual void Start()
+	{
+	}
+
+	public virtual void OnTriggerEnter(Collider col)
+	{
+		if (col.gameObject.CompareTag("ColliderGlobo"))
+		{
+			// puede is cleared but never checked here, so every qualifying trigger entry adds to
+			// the count.
+			puede = false;
+			int aux = 0;
+			aux = PlayerPrefs.GetInt("GLOBOSNUM");
+			PlayerPrefs.SetInt("GLOBOSNUM", aux + 1);
+			// Needs an AudioSource on the same object.
+			GetComponent<AudioSource>().clip = AudioP;
+			GetComponent<AudioSource>().Play();
+		}
+	}
+
+	public virtual void OnTriggerExit()
+	{
+	}
+
+}
