@@ -210,11 +210,11 @@ public class ControlFisica : MonoBehaviour
 			
 			if(valorHumo >= 1)
 			{
-				// Each stored integer is copied straight into a Color channel, and Color channels
-				// range from 0 to 1.
-				float rojo = (PlayerPrefs.GetInt ("ColorR"));
- 	 	 	 	float verde = PlayerPrefs.GetInt ("ColorG");
-  	 	 	   	float azul = PlayerPrefs.GetInt ("ColorB");
+				// Each channel is stored as a whole number from 0 to 100, and Color channels range
+				// from 0 to 1.
+				float rojo = (PlayerPrefs.GetInt ("ColorR")) / 100f;
+ 	 	 	 	float verde = PlayerPrefs.GetInt ("ColorG") / 100f;
+  	 	 	   	float azul = PlayerPrefs.GetInt ("ColorB") / 100f;
 				
 				colorSmoke.r = rojo;
 				colorSmoke.g = verde;
@@ -402,12 +402,13 @@ public class ControlFisica : MonoBehaviour
 				ProximidadValor+= 2;
 				// Integer division. With AumentoMult = 100, a proximity value of 1 gives 101/100 =
 				// 1, and 201 gives 301/100 = 3. AumentoMult must not be zero.
-				MultiplicadorProximidad =	   (ProximidadValor + AumentoMult) / AumentoMult;
-				
+				// The multiplier from the last frame equals the new value / AumentoMult only on the
+				// frame the multiplier goes up, so the animation plays then.
 				if(MultiplicadorProximidad == (ProximidadValor / AumentoMult))
 				{
 					TextAnim.GetComponent<Animation>().Play ("valorMultiplicador");
 				}
+				MultiplicadorProximidad =	   (ProximidadValor + AumentoMult) / AumentoMult;
 				
 			}else
 			{
@@ -573,7 +574,7 @@ public class ControlFisica : MonoBehaviour
 			int puntajeFinal = PlayerPrefs.GetInt("SCORE");
 			// Run totals are added to the saved lifetime totals. Without a saved key, the total
 			// starts from zero.
-			puntajeFinal += ProximidadTotal + PuntosCombos;
+			puntajeFinal += ProximidadTotal + PuntosTotalesCombos;
 			PlayerPrefs.SetInt("SCORE",puntajeFinal);
 			
 			TotalPointsText.text = puntajeFinal.ToString();
@@ -581,7 +582,7 @@ public class ControlFisica : MonoBehaviour
 		else
 		{
 			int puntajeFinal = 0;
-			puntajeFinal = ProximidadTotal + PuntosCombos;
+			puntajeFinal = ProximidadTotal + PuntosTotalesCombos;
 			PlayerPrefs.SetInt("SCORE", puntajeFinal);
 			
 			TotalPointsText.text = puntajeFinal.ToString();
@@ -676,9 +677,9 @@ public class ControlFisica : MonoBehaviour
 				Distancia.transform.position = Vector3.Lerp (Distancia.transform.position,DposIni.position , Time.deltaTime * velocidadContadores);
 				MultiplicadorProximidad = 1;
 		
-		// Each parachute opening uses up one smoke charge. Once it reaches 0, later flights start
-		// with the smoke hidden.
-		valorHumo--;
+		// Each parachute opening uses up one smoke charge while one is left. Once it reaches 0,
+		// later flights start with the smoke hidden.
+		if(valorHumo >= 1) valorHumo--;
 		PlayerPrefs.SetInt ("HUMO", valorHumo);
 		int vuelos = PlayerPrefs.GetInt ("vuelos");
 		vuelos++;

@@ -184,6 +184,7 @@ public class Mapa : MonoBehaviour
 	{
 		// The selected place's name is passed through "PlaceToFly" to the scene loaded next.
 		PlayerPrefs.SetString("PlaceToFly", Puntos[punto].gameObject.name);
+		PlayerPrefs.SetInt("PUNTO", punto);
 		Application.LoadLevel("CargaMenu");
 	}
 
