@@ -73,7 +73,7 @@ public static class Scenes
 
 	static void Flight()
 	{
-		GameObject player = Make("Player");
+		GameObject player = Make("Player", new Vector3(0, 1000, 0));
 		ControlFisica cf = player.AddComponent<ControlFisica>();
 		cf.Player = player;
 		cf.RigidBodyOfP = cf.ObjectoRigidbody = player.AddComponent<Rigidbody>();
@@ -136,7 +136,7 @@ public static class Scenes
 
 		cf.FallSpeed = 0.3f;
 		cf.FrontSpeed = 1;
-		cf.FallSpeedPChute = 0.1f;
+		cf.FallSpeedPChute = 0.2f;
 		cf.FrontSpeedPChute = 0.2f;
 		cf.IncrementoRotarChild = 10;
 		cf.IncrementoInclinacion = 30;
