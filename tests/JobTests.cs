@@ -122,6 +122,7 @@ public class JobTests : Play
 		Assert.True(Object("slid").activeSelf);
 		Fly("wait 0.5");
 		Assert.True(Object("Humo1").activeSelf);
+		Assert.Equal(Object("TelaIzquierdo").transform.position, Object("Humo1").transform.position);
 		Assert.Equal("RGBA(0.500, 0.460, 0.500, 1.000)", Get<ParticleSystem>("Humo2").startColor.ToString());
 		Fly("wait 0.5", "click Player OpenParachute");
 		Assert.Equal(2, Saved("HUMO"));
