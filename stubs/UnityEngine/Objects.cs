@@ -69,7 +69,6 @@ namespace UnityEngine
 
 	public class Transform : Component
 	{
-		Vector3 localPos;
 		Quaternion localRot = Quaternion.identity;
 		Transform parentTransform;
 		public Vector3 localScale { get; set; } = Vector3.one;
@@ -88,11 +87,11 @@ namespace UnityEngine
 			}
 		}
 
-		public Vector3 localPosition { get => localPos; set => localPos = value; }
+		public Vector3 localPosition { get; set; }
 		public Vector3 position
 		{
-			get => parent == null ? localPos : parent.position + parent.rotation * localPos;
-			set => localPos = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
+			get => parent == null ? localPosition : parent.position + parent.rotation * localPosition;
+			set => localPosition = parent == null ? value : Quaternion.Inverse(parent.rotation) * (value - parent.position);
 		}
 		public Quaternion rotation
 		{
