@@ -239,6 +239,9 @@ public class JobTests : Play
 		Assert.Equal(1, Saved("GLOBOSNUM"));
 		Run("wait 0.1");
 		Assert.Equal("Globos : 1", Shown("globos"));
+		// The restart after a crash flies through the same balloon, which counts once a flight.
+		Fly("wait 12.5", "click Player IniciarJuego", "wait 3");
+		Assert.Equal(2, Saved("GLOBOSNUM"));
 	}
 
 	[Fact]

@@ -18,10 +18,9 @@ public class Globo : MonoBehaviour
 
 	public virtual void OnTriggerEnter(Collider col)
 	{
-		if (col.gameObject.CompareTag("ColliderGlobo"))
+		if (puede && col.gameObject.CompareTag("ColliderGlobo"))
 		{
-			// puede is cleared but never checked here, so every qualifying trigger entry adds to
-			// the count.
+			// puede is cleared so that each balloon is counted once.
 			puede = false;
 			int aux = 0;
 			aux = PlayerPrefs.GetInt("GLOBOSNUM");
