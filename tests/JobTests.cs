@@ -187,6 +187,14 @@ public class JobTests : Play
 			Assert.True(Get<Animator>("ContollerAnim").GetBool(trick));
 			Assert.Equal("1", Shown("CombosCount"));
 		}
+		// A swipe that slows before the finger lifts counts as a whole.
+		Run("click Mapa Volar", "wait 3");
+		foreach ((TouchPhase phase, float dy) in new[] { (TouchPhase.Began, 0f), (TouchPhase.Moved, 40f), (TouchPhase.Moved, 2f), (TouchPhase.Ended, 0f) })
+		{
+			Input.touches = new[] { new Touch { phase = phase, deltaPosition = new Vector2(0, dy) } };
+			Engine.Frame();
+		}
+		Assert.True(Get<Animator>("ContollerAnim").GetBool("Front"));
 	}
 
 	[Fact]

@@ -38,13 +38,13 @@ public class TouchControl : MonoBehaviour
         {
             if (Input.GetTouch(0).phase == TouchPhase.Began)
             {
-                // This stores the touch's deltaPosition, not its screen position. The Ended check
-                // and the direction are both computed from these stored deltas.
-                PosIniTouch = Input.GetTouch(0).deltaPosition;
+                // deltaPosition is one frame's movement, so PosFinTouch adds up every move from
+                // here. The Ended check and the direction are both computed from the whole swipe.
+                PosIniTouch = PosFinTouch = Input.GetTouch(0).deltaPosition;
             }
             else if (Input.GetTouch(0).phase == TouchPhase.Moved)
             {
-                PosFinTouch = Input.GetTouch(0).deltaPosition;
+                PosFinTouch += Input.GetTouch(0).deltaPosition;
             }
             else if (((Input.GetTouch(0).phase == TouchPhase.Ended) && !(Vector3.Distance(PosIniTouch, PosFinTouch) <= 3)))
             {
@@ -56,11 +56,11 @@ public class TouchControl : MonoBehaviour
         {
             if (Input.GetTouch(1).phase == TouchPhase.Began)
             {
-                PosIniTouch1 = Input.GetTouch(1).deltaPosition;
+                PosIniTouch1 = PosFinTouch1 = Input.GetTouch(1).deltaPosition;
             }
             else if (Input.GetTouch(1).phase == TouchPhase.Moved)
             {
-                PosFinTouch1 = Input.GetTouch(1).deltaPosition;
+                PosFinTouch1 += Input.GetTouch(1).deltaPosition;
             }
             else if (((Input.GetTouch(1).phase == TouchPhase.Ended) && !(Vector3.Distance(PosIniTouch1, PosFinTouch1) <= 3)))
             {
