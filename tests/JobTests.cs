@@ -237,6 +237,12 @@ public class JobTests : Play
 		Assert.Contains("BotonIniciar: Iniciar", o);
 		Assert.Single(o.Split('\n'), "ad: video shown");
 		Assert.EndsWith("ad: video shown\nscene: MenuCarga\n", o);
+		// A second contact of the same crash, within the wait, restarts the flight once.
+		Fly("wait 11");
+		Engine.Call(Get<ControlFisica>("Player"), "OnCollisionEnter", new Collision());
+		for (int i = 0; i < 60; i++)
+			Engine.Frame();
+		Assert.Equal(1, Get<ControlFisica>("Player").TimeLost);
 	}
 
 	[Fact]

@@ -552,8 +552,10 @@ public class ControlFisica : MonoBehaviour
 		{
 			if(Opened == false)
 			{
+				// Golpeo stays set until the start button, so a second contact of the same crash
+				// does not start another restart.
+				if(Golpeo == false) StartCoroutine(ReloadLevel());
 				Golpeo = true;
-				StartCoroutine(ReloadLevel());
 			
 			} else 
 			{
