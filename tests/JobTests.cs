@@ -176,6 +176,11 @@ public class JobTests : Play
 		Assert.Equal("1", Shown("ValorProximidad"));
 		Assert.True(int.Parse(Shown("ValorDinero")) > 0);
 		Assert.True(int.Parse(Shown("ValorScore")) > 100);
+		// Pitched down 15 degrees, the flyer finds the ground along its own down ray.
+		Fly();
+		while (Object("Player").transform.position.y > 27.5f)
+			Engine.Frame();
+		Assert.NotEqual("1", Shown("ValorProximidad"));
 	}
 
 	[Fact]

@@ -355,34 +355,34 @@ public class ControlFisica : MonoBehaviour
 				AudioViento.volume = Mathf.Lerp(AudioViento.volume, (distanceToGround / 100 * -1 + 1), Time.deltaTime);
 			}else AudioViento.volume = Mathf.Lerp(AudioViento.volume, VolumenAu, Time.deltaTime);
 			
-			Vector3 forwardRayD = transform.TransformDirection(-transform.up) * RayDistance;
+			Vector3 forwardRayD = -transform.up * RayDistance;
 			Debug.DrawRay(transform.position, forwardRayD, Color.green);
 				
-			Vector3 forwardRayI = transform.TransformDirection(-transform.right) * RayDistance;
+			Vector3 forwardRayI = -transform.right * RayDistance;
 			Debug.DrawRay(transform.position, forwardRayI, Color.green);
 			
 			
-			Vector3 forwardRayD1 = transform.TransformDirection(transform.right) * RayDistance;
+			Vector3 forwardRayD1 = transform.right * RayDistance;
 			Debug.DrawRay(transform.position, forwardRayD1, Color.green);
 			
 			
-			Vector3 forwardRay2 = transform.TransformDirection(raycastObject.transform.forward) * RayDistance;
+			Vector3 forwardRay2 = raycastObject.transform.forward * RayDistance;
 			Debug.DrawRay(transform.position, forwardRay2, Color.green);
 			
 			
-			Vector3 forwardRay3 = transform.TransformDirection(raycastObject.transform.up) * RayDistance;
+			Vector3 forwardRay3 = raycastObject.transform.up * RayDistance;
 			Debug.DrawRay(transform.position, forwardRay3, Color.green);
 			
-			Vector3 forwardRayFront = transform.TransformDirection(transform.forward) * RayDistance;
+			Vector3 forwardRayFront = transform.forward * RayDistance;
 			Debug.DrawRay(transform.position, forwardRayFront, Color.green);
 			
-			Vector3 forwardRayBack = transform.TransformDirection(-transform.forward) * RayDistance;
+			Vector3 forwardRayBack = -transform.forward * RayDistance;
 			Debug.DrawRay(transform.position, forwardRayBack, Color.green);
 			
-			Vector3 forwardRay5 = transform.TransformDirection(raycastObject1.transform.forward) * RayDistance;
+			Vector3 forwardRay5 = raycastObject1.transform.forward * RayDistance;
 			Debug.DrawRay(transform.position, forwardRay5, Color.green);
 			
-			Vector3 forwardRay6 = transform.TransformDirection(raycastObject1.transform.up) * RayDistance;
+			Vector3 forwardRay6 = raycastObject1.transform.up * RayDistance;
 			Debug.DrawRay(transform.position, forwardRay6, Color.green);
 
 			 
