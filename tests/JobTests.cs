@@ -168,6 +168,7 @@ public class JobTests : Play
 		Fly("wait 3.5");
 		Assert.True(Get<AudioSource>("AudioViento").volume < 0.3f);
 		Fly("wait 5.2");
+		Assert.Equal("20", Shown("distanciaText1"));
 		Assert.True(int.Parse(Shown("ValorProximidad")) > 100);
 		Assert.True(int.Parse(Shown("ProxM")) >= 2);
 		Assert.True(Get<Animation>("TextAnim").IsPlaying("valorMultiplicador"));

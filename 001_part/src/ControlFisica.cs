@@ -338,10 +338,10 @@ public class ControlFisica : MonoBehaviour
 		if(Opened == false)
 		{
 			RaycastHit hitD;
-			RaycastHit hitI;
-			RaycastHit hitD1;
-			RaycastHit hitD2;
-			RaycastHit hitD3;
+			RaycastHit hitI = new RaycastHit();
+			RaycastHit hitD1 = new RaycastHit();
+			RaycastHit hitD2 = new RaycastHit();
+			RaycastHit hitD3 = new RaycastHit();
 			//Proximidad
 			if (Physics.Raycast(transform.position, -transform.up, out hitD, RayDistance) || 
 			    Physics.Raycast(transform.position, -transform.right, out hitI, RayDistance) || 
@@ -349,10 +349,10 @@ public class ControlFisica : MonoBehaviour
 			    Physics.Raycast(transform.position, raycastObject.transform.forward , out hitD2, RayDistance) ||
 			    Physics.Raycast(transform.position, raycastObject.transform.up, out hitD3, RayDistance)) 
 			{
-				distanceToGround = (int)hitD.distance;
+				distanceToGround = (int)Mathf.Max(hitD.distance, hitI.distance, hitD1.distance, hitD2.distance, hitD3.distance);
 				// Wind gets louder as the terrain gets closer. When nothing is in range, the
 				// volume eases back to VolumenAu.
-				AudioViento.volume = Mathf.Lerp(AudioViento.volume, (distanceToGround / 100 * -1 + 1), Time.deltaTime);
+				AudioViento.volume = Mathf.Lerp(AudioViento.volume, (distanceToGround / 100f * -1 + 1), Time.deltaTime);
 			}else AudioViento.volume = Mathf.Lerp(AudioViento.volume, VolumenAu, Time.deltaTime);
 			
 			Vector3 forwardRayD = -transform.up * RayDistance;

@@ -150,6 +150,7 @@ namespace UnityEngine
 		public static float Clamp01(float t) => t < 0 ? 0 : t > 1 ? 1 : t;
 		public static float Repeat(float t, float length) => t - (float)Math.Floor(t / length) * length;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		public static float Max(params float[] values) => System.Linq.Enumerable.Max(values);
 
 		/// <summary>Lerps between angles in degrees, the short way round.</summary>
 		public static float LerpAngle(float a, float b, float t)
