@@ -1,8 +1,6 @@
 using System;
-using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.UI;
-using Object = UnityEngine.Object;
 
 [Serializable]
 public class CameraControl : MonoBehaviour

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityScript.Lang;
-using Object = System.Object;
 [Serializable]
 public class TouchControl : MonoBehaviour
 {

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using Object = System.Object;
 [Serializable]
 public class objectFollowSmoke : MonoBehaviour
 {
