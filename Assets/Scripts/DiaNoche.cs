@@ -66,7 +66,7 @@ public class DiaNoche : MonoBehaviour
 		if (PlayerPrefs.HasKey("NOCHE"))
 		{
 			dia = PlayerPrefs.GetInt("NOCHE");
-			estado.text = ((string)("Actual : Noche " + dia));
+			estado.text = "Actual : Noche " + dia;
 			if (dia >= 1)
 			{
 				RenderSettings.ambientLight = colorNV;
@@ -83,7 +83,7 @@ public class DiaNoche : MonoBehaviour
 		if (PlayerPrefs.HasKey("NOCHE"))
 		{
 			dia = PlayerPrefs.GetInt("NOCHE");
-			estado.text = ((string)("Actual : Noche " + dia));
+			estado.text = "Actual : Noche " + dia;
 			if (dia >= 1)
 			{
 				IMGN.SetActive(true);

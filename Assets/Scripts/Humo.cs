@@ -41,7 +41,7 @@ public class Humo : MonoBehaviour
 	/// </summary>
 	public virtual void FixedUpdate()
 	{
-		USOS.text = ((string)("Usos restantes : " + PlayerPrefs.GetInt("HUMO")));
+		USOS.text = "Usos restantes : " + PlayerPrefs.GetInt("HUMO");
 		estado = PlayerPrefs.GetInt("HUMO");
 		if (estado == 0)
 		{

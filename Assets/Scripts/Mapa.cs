@@ -85,15 +85,15 @@ public class Mapa : MonoBehaviour
 		disponible = PlayerPrefs.GetInt(Puntos[punto].gameObject.name);
 		if (PlayerPrefs.HasKey("GLOBOSNUM"))
 		{
-			globos.text = ((string)("Globos : " + PlayerPrefs.GetInt("GLOBOSNUM")));
+			globos.text = "Globos : " + PlayerPrefs.GetInt("GLOBOSNUM");
 		}
 		if (PlayerPrefs.HasKey("trajes"))
 		{
-			trajes.text = ((string)("Trajes : " + PlayerPrefs.GetInt("trajes")));
+			trajes.text = "Trajes : " + PlayerPrefs.GetInt("trajes");
 		}
 		if (PlayerPrefs.HasKey("vuelos"))
 		{
-			vuelos.text = ((string)("Vuelos : " + PlayerPrefs.GetInt("vuelos")));
+			vuelos.text = "Vuelos : " + PlayerPrefs.GetInt("vuelos");
 		}
 		// Maps world x from 0 to 20000 onto radar -50 to 50; for example x = 10000 gives 0.
 		float f = Puntos[punto].transform.position.x / 20000 * 100 - 50;
