@@ -583,8 +583,7 @@ public class ControlFisica : MonoBehaviour
 		}
 		else
 		{
-			int puntajeFinal = 0;
-			puntajeFinal = ProximidadTotal + PuntosTotalesCombos;
+			int puntajeFinal = ProximidadTotal + PuntosTotalesCombos;
 			PlayerPrefs.SetInt("SCORE", puntajeFinal);
 			
 			TotalPointsText.text = puntajeFinal.ToString();
@@ -600,8 +599,7 @@ public class ControlFisica : MonoBehaviour
 		}
 		else
 		{
-			int DineroFinal = 0;
-			DineroFinal = Dinero;
+			int DineroFinal = Dinero;
 			PlayerPrefs.SetInt("DINERO", DineroFinal);
 			
 			TotalCoinsText.text = Dinero.ToString();

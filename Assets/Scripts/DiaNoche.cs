@@ -143,8 +143,7 @@ public class DiaNoche : MonoBehaviour
 
 	public virtual void Comprar()
 	{
-		int dinero = 0;
-		dinero = PlayerPrefs.GetInt("DINERO");
+		int dinero = PlayerPrefs.GetInt("DINERO");
 		// Equal balance is enough: with 25000 coins and a cost of 25000 the purchase goes through
 		// and leaves 0.
 		if (dinero >= costo)
@@ -193,8 +192,7 @@ public class DiaNoche : MonoBehaviour
 
 	public virtual void AddMoney()
 	{
-		int dinero = 0;
-		dinero = PlayerPrefs.GetInt("DINERO");
+		int dinero = PlayerPrefs.GetInt("DINERO");
 		// Adds 50 coins each call, with no limit on how often it runs.
 		dinero += 50;
 		PlayerPrefs.SetInt("DINERO", dinero);

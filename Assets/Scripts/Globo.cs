@@ -22,9 +22,8 @@ public class Globo : MonoBehaviour
 		{
 			// puede is cleared so that each balloon is counted once.
 			puede = false;
-			int aux = 0;
-			aux = PlayerPrefs.GetInt("GLOBOSNUM");
-			PlayerPrefs.SetInt("GLOBOSNUM", aux + 1);
+			int globos = PlayerPrefs.GetInt("GLOBOSNUM");
+			PlayerPrefs.SetInt("GLOBOSNUM", globos + 1);
 			// Needs an AudioSource on the same object.
 			GetComponent<AudioSource>().clip = AudioP;
 			GetComponent<AudioSource>().Play();

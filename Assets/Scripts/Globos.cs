@@ -33,8 +33,7 @@ public class Globos : MonoBehaviour
 
 	public virtual void Comprar()
 	{
-		int dinero = 0;
-		dinero = PlayerPrefs.GetInt("DINERO");
+		int dinero = PlayerPrefs.GetInt("DINERO");
 		// On failure nothing is written, so "GLOBOS" stays absent and the buy button stays
 		// visible.
 		if (dinero >= costo)

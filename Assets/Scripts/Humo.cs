@@ -91,8 +91,7 @@ public class Humo : MonoBehaviour
 
 	public virtual void Comprar()
 	{
-		int dinero = 0;
-		dinero = PlayerPrefs.GetInt("DINERO");
+		int dinero = PlayerPrefs.GetInt("DINERO");
 		if (dinero >= costo)
 		{
 			dinero -= costo;

@@ -167,8 +167,7 @@ public class Mapa : MonoBehaviour
 
 	public virtual void Comprar()
 	{
-		int dinero = 0;
-		dinero = PlayerPrefs.GetInt("DINERO");
+		int dinero = PlayerPrefs.GetInt("DINERO");
 		// costo is set only by FixedUpdate while a locked place is shown, so it holds the price of
 		// the place currently viewed.
 		if (dinero >= costo)

@@ -89,10 +89,6 @@ public class TouchControl : MonoBehaviour
     {
         bool X = false;
         bool Y = false;
-        float Vx;
-        float Vy;
-        Vx = Dir1.x;
-        Vy = Dir1.y;
         if ((PosFinTouch.x < PosIniTouch.x))
             X = false;
         else if ((PosFinTouch.x > PosIniTouch.x))
@@ -147,10 +143,6 @@ public class TouchControl : MonoBehaviour
     {
         bool X = false;
         bool Y = false;
-        float Vx;
-        float Vy;
-        Vx = Dir1.x;
-        Vy = Dir1.y;
         if ((PosFinTouch1.x < PosIniTouch1.x))
             X = false;
         else if ((PosFinTouch1.x > PosIniTouch1.x))
