@@ -14,9 +14,9 @@ public class FollowChar : MonoBehaviour
     {
         // Lerp clamps its factor to 0..1, so a delay of 3 or more stops following. With delay 1 at
         // 60 fps, the object closes 1/30 of the gap each frame.
-        transform.position = Vector3.Lerp(transform.position, Target.position, (Time.deltaTime * (3 - delay)));
+        transform.position = Vector3.Lerp(transform.position, Target.position, Time.deltaTime * (3 - delay));
         if (rot)
-            transform.rotation = Quaternion.Lerp(transform.rotation, Target.rotation, (Time.deltaTime * (3 - delay)));
+            transform.rotation = Quaternion.Lerp(transform.rotation, Target.rotation, Time.deltaTime * (3 - delay));
     }
 
     public virtual void Main()

@@ -60,23 +60,23 @@ public class Humo : MonoBehaviour
 		}
 		// Slider value picks a colour band 100 units wide; for example 250 gives halfway from blue
 		// to yellow.
-		if (!(slid.value < 100f) && !(slid.value >= 200f))
+		if (slid.value >= 100f && slid.value < 200f)
 		{
 			col = Color.Lerp(Color.green, Color.blue, (slid.value - 100f) / 100f);
 		}
-		else if (!(slid.value < 200f) && !(slid.value >= 300f))
+		else if (slid.value >= 200f && slid.value < 300f)
 		{
 			col = Color.Lerp(Color.blue, Color.yellow, (slid.value - 200f) / 100f);
 		}
-		else if (!(slid.value < 300f) && !(slid.value >= 400f))
+		else if (slid.value >= 300f && slid.value < 400f)
 		{
 			col = Color.Lerp(Color.yellow, Color.green, (slid.value - 300f) / 100f);
 		}
-		else if (!(slid.value < 400f) && !(slid.value >= 500f))
+		else if (slid.value >= 400f && slid.value < 500f)
 		{
 			col = Color.Lerp(Color.green, Color.red, (slid.value - 400f) / 100f);
 		}
-		else if (!(slid.value < 500f))
+		else if (slid.value >= 500f)
 		{
 			// From 500 up, 600 already gives full yellow, and Lerp clamps anything beyond it.
 			col = Color.Lerp(Color.red, Color.yellow, (slid.value - 500f) / 100f);

@@ -44,7 +44,7 @@ public class TouchControl : MonoBehaviour
             {
                 PosFinTouch += Input.GetTouch(0).deltaPosition;
             }
-            else if (((Input.GetTouch(0).phase == TouchPhase.Ended) && !(Vector3.Distance(PosIniTouch, PosFinTouch) <= 3)))
+            else if (Input.GetTouch(0).phase == TouchPhase.Ended && Vector3.Distance(PosIniTouch, PosFinTouch) > 3)
             {
                 CalcularDir1(PosFinTouch - PosIniTouch);
             }
@@ -60,7 +60,7 @@ public class TouchControl : MonoBehaviour
             {
                 PosFinTouch1 += Input.GetTouch(1).deltaPosition;
             }
-            else if (((Input.GetTouch(1).phase == TouchPhase.Ended) && !(Vector3.Distance(PosIniTouch1, PosFinTouch1) <= 3)))
+            else if (Input.GetTouch(1).phase == TouchPhase.Ended && Vector3.Distance(PosIniTouch1, PosFinTouch1) > 3)
             {
                 CalcularDir2(PosFinTouch1 - PosIniTouch1);
             }
@@ -68,7 +68,7 @@ public class TouchControl : MonoBehaviour
 
         // Finger1 and Finger2 are never cleared in this class. Once both are 1, this broadcast
         // repeats every frame until a later swipe changes either one.
-        if ((Finger1 == 1) && (Finger2 == 1))
+        if (Finger1 == 1 && Finger2 == 1)
         {
             ControladorCombos.BroadcastMessage("GirarCombo", 4);
         }
@@ -89,19 +89,19 @@ public class TouchControl : MonoBehaviour
     {
         bool X = false;
         bool Y = false;
-        if ((PosFinTouch.x < PosIniTouch.x))
+        if (PosFinTouch.x < PosIniTouch.x)
             X = false;
-        else if ((PosFinTouch.x > PosIniTouch.x))
+        else if (PosFinTouch.x > PosIniTouch.x)
             X = true;
 
-        if ((PosFinTouch.y < PosIniTouch.y))
+        if (PosFinTouch.y < PosIniTouch.y)
             Y = false;
-        else if ((PosFinTouch.y > PosIniTouch.y))
+        else if (PosFinTouch.y > PosIniTouch.y)
             Y = true;
 
         Dir1.y = Mathf.Abs(Dir1.y);
         Dir1.x = Mathf.Abs(Dir1.x);
-        if (!(Dir1.x >= ((Dir1.y / 3) * 1)))
+        if (Dir1.x < Dir1.y / 3)
         {
             // Up sets 1 and sends combo 1, down sets 2 and sends 0, right sets 3 and sends 2, left
             // sets 4 and sends 3.
@@ -116,7 +116,7 @@ public class TouchControl : MonoBehaviour
                 ControladorCombos.BroadcastMessage("GirarCombo", 0);
             }
         }
-        else if (!(Dir1.y >= ((Dir1.x / 3) * 1)))
+        else if (Dir1.y < Dir1.x / 3)
         {
             if (X)
             {
@@ -143,19 +143,19 @@ public class TouchControl : MonoBehaviour
     {
         bool X = false;
         bool Y = false;
-        if ((PosFinTouch1.x < PosIniTouch1.x))
+        if (PosFinTouch1.x < PosIniTouch1.x)
             X = false;
-        else if ((PosFinTouch1.x > PosIniTouch1.x))
+        else if (PosFinTouch1.x > PosIniTouch1.x)
             X = true;
 
-        if ((PosFinTouch1.y < PosIniTouch1.y))
+        if (PosFinTouch1.y < PosIniTouch1.y)
             Y = false;
-        else if ((PosFinTouch1.y > PosIniTouch1.y))
+        else if (PosFinTouch1.y > PosIniTouch1.y)
             Y = true;
 
         Dir1.y = Mathf.Abs(Dir1.y);
         Dir1.x = Mathf.Abs(Dir1.x);
-        if (!(Dir1.x >= ((Dir1.y / 3) * 1)))
+        if (Dir1.x < Dir1.y / 3)
         {
             if (Y)
             {
@@ -165,7 +165,7 @@ public class TouchControl : MonoBehaviour
             else if (!Y)
                 Finger2 = 2;
         }
-        else if (!(Dir1.y >= ((Dir1.x / 3) * 1)))
+        else if (Dir1.y < Dir1.x / 3)
         {
             if (X)
                 Finger2 = 3;
@@ -189,14 +189,14 @@ public class TouchControl : MonoBehaviour
             yield return new WaitForSeconds(1);
             // Each second tiempo drops by one and is written to both labels, stopping after it
             // shows 0. Example: tiempo 3 shows 2, 1, 0. A tiempo of 0 or less changes nothing.
-            if ((tiempo == 1))
+            if (tiempo == 1)
             {
                 tiempo--;
                 texto1.text = tiempo.ToString();
                 texto2.text = tiempo.ToString();
                 contando = true;
             }
-            else if ((tiempo > 1))
+            else if (tiempo > 1)
             {
                 tiempo--;
                 texto1.text = tiempo.ToString();

@@ -32,7 +32,7 @@ public class cargarJuego : MonoBehaviour
         BarraCarga.transform.localScale = scal;
         // This starts an Iniciar every frame from 0.9 on. The first to finish its half-second wait
         // activates the scene.
-        if ((async.progress >= 0.9f))
+        if (async.progress >= 0.9f)
             StartCoroutine(Iniciar());
     }
 

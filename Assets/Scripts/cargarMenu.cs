@@ -31,7 +31,7 @@ public class cargarMenu : MonoBehaviour
         scal.x = Carga;
         BarraCarga.transform.localScale = scal;
         // This starts an Iniciar every frame from 0.9 on. The first to finish activates the scene.
-        if ((async.progress >= 0.9f))
+        if (async.progress >= 0.9f)
             StartCoroutine(Iniciar());
     }
 
