@@ -648,7 +648,7 @@ public class ControlFisica : MonoBehaviour
 					Player.transform.position = posicionLugares[i].gameObject.transform.position;
 					Player.transform.rotation = posicionLugares[i].gameObject.transform.rotation;
 					
-					RigidBodyOfP.velocity = new Vector3 (0,0,0);
+					RigidBodyOfP.velocity = Vector3.zero;
 					RigidBodyOfP.isKinematic = false;
 				}
 		}
