@@ -139,7 +139,7 @@ public class TouchControl : MonoBehaviour
     /// This uses the same thresholds as CalcularDir1. Only an upward swipe broadcasts (combo 4);
     /// the other directions only set Finger2.
     /// </summary>
-    public virtual void CalcularDir2(Vector2 Dir1)
+    public virtual void CalcularDir2(Vector2 Dir2)
     {
         bool X = false;
         bool Y = false;
@@ -153,9 +153,9 @@ public class TouchControl : MonoBehaviour
         else if (PosFinTouch1.y > PosIniTouch1.y)
             Y = true;
 
-        Dir1.y = Mathf.Abs(Dir1.y);
-        Dir1.x = Mathf.Abs(Dir1.x);
-        if (Dir1.x < Dir1.y / 3)
+        Dir2.y = Mathf.Abs(Dir2.y);
+        Dir2.x = Mathf.Abs(Dir2.x);
+        if (Dir2.x < Dir2.y / 3)
         {
             if (Y)
             {
@@ -165,7 +165,7 @@ public class TouchControl : MonoBehaviour
             else if (!Y)
                 Finger2 = 2;
         }
-        else if (Dir1.y < Dir1.x / 3)
+        else if (Dir2.y < Dir2.x / 3)
         {
             if (X)
                 Finger2 = 3;
