@@ -3,8 +3,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of shared/jobs.md, played as a player plays it.</summary>
-public class JobTests : Play
+/// <summary>One test for each thing the game offers, played as a player plays it.</summary>
+public class GameTests : Play
 {
 	[Fact]
 	public void LanguageIsAppliedSavedAndKeptForTheNextStart()
