@@ -199,9 +199,7 @@ public class ControlFisica : MonoBehaviour
 		
 		// GetInt returns 0 for a missing key, so the balloons stay hidden until GLOBOS has been
 		// set to a non-zero value.
-		if(PlayerPrefs.GetInt ("GLOBOS") != 0)
-		{
-		}else Globos.SetActive (false); 
+		if(PlayerPrefs.GetInt ("GLOBOS") == 0) Globos.SetActive (false);
 		
 		//Smoke Validar
 		if(PlayerPrefs.HasKey("HUMO") == true)

@@ -24,7 +24,7 @@ public class Globos : MonoBehaviour
 			equip.SetActive(true);
 			comprar.SetActive(false);
 		}
-		else if (!PlayerPrefs.HasKey("GLOBOS"))
+		else
 		{
 			equip.SetActive(false);
 			comprar.SetActive(true);

@@ -18,15 +18,9 @@ public class Mensajes : MonoBehaviour
         {
             Idioma = PlayerPrefs.GetInt("IDIOMA");
             if (Idioma == 0)
-            {
-                Idioma = 0;
                 Mostrar = true;
-            }
             else if (Idioma == 1)
-            {
-                Idioma = 1;
                 Mostrar = true;
-            }
         }
         else
         {
