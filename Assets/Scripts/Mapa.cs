@@ -96,14 +96,14 @@ public class Mapa : MonoBehaviour
 			vuelos.text = "Vuelos : " + PlayerPrefs.GetInt("vuelos");
 		}
 		// Maps world x from 0 to 20000 onto radar -50 to 50; for example x = 10000 gives 0.
-		float f = Puntos[punto].transform.position.x / 20000 * 100 - 50;
+		float radarX = Puntos[punto].transform.position.x / 20000 * 100 - 50;
 		Vector3 temp = puntoRadar.transform.localPosition;
-		temp.x = f;
+		temp.x = radarX;
 		puntoRadar.transform.localPosition = temp;
 		// World z sets the radar dot's local y, using the same scale as x.
-		float g = Puntos[punto].transform.position.z / 20000 * 100 - 50;
+		float radarY = Puntos[punto].transform.position.z / 20000 * 100 - 50;
 		Vector3 temp2 = puntoRadar.transform.localPosition;
-		temp2.y = g;
+		temp2.y = radarY;
 		puntoRadar.transform.localPosition = temp2;
 		if (disponible == 1)
 		{
